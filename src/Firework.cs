@@ -13,6 +13,7 @@ namespace Fireworks
     partial class Firework
     {
         //Variables
+        static System.Random rand = new System.Random();
         Texture2D texture;
         public enum TYPES
         {

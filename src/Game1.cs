@@ -24,6 +24,12 @@ namespace Fireworks
         {
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
+
+            // The screen stack of the video player draws over the fireworks.
+            ScreenManager screenManager = new ScreenManager(this);
+            Components.Add(screenManager);
+            screenManager.AddScreen(new BackgroundScreen(), null);
+            screenManager.AddScreen(new PlayerScreen(), null);
         }
 
         protected override void Initialize()

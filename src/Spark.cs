@@ -12,6 +12,7 @@ namespace Fireworks
     partial class Spark
     {
         //Variables
+        static Random rand = new Random();
         Texture2D texture;
         Vector2 position;
         Vector2 velocity;
