@@ -11,7 +11,7 @@ namespace Fireworks
     {
         #region Fields
 
-        public const int MaxInputs = 4;
+        const int MaxInputs = 4;
 
         readonly GamePadState[] currentGamePadStates = new GamePadState[MaxInputs];
         readonly GamePadState[] lastGamePadStates = new GamePadState[MaxInputs];

@@ -136,16 +136,6 @@ namespace Fireworks
             isLoaded = true;
         }
 
-
-        /// <summary>
-        /// Unload the content of each screen.
-        /// </summary>
-        protected override void UnloadContent()
-        {
-            foreach (GameScreen screen in screens)
-                screen.UnloadContent();
-        }
-
         #endregion
 
         #region Update and Draw
