@@ -107,8 +107,11 @@ namespace Fireworks
                 if ((gamer.PlayerIndex == ControllingPlayer.Value) &&
                     (gamer.IsSignedInToLive))
                 {
-                    // The gamer is already signed in
+                    // The gamer is already signed in: go on to the purchase, with no sign-in pane
+                    if (Accepted != null)
+                        Accepted(this, new PlayerIndexEventArgs(ControllingPlayer.Value));
                     ExitScreen();
+                    return;
                 }
             }
 
@@ -116,6 +119,17 @@ namespace Fireworks
             // true before the Guide closes.
             isSignedInToLive = false;
             isConnecting = true;
+        }
+
+
+        /// <summary>
+        /// Unloads content for this screen.
+        /// We stop tracking the SignIn state here.
+        /// </summary>
+        public override void UnloadContent()
+        {
+            SignedInGamer.SignedIn -= new EventHandler<SignedInEventArgs> (SignedInGamer_SignedIn);
+            SignedInGamer.SignedOut -= new EventHandler<SignedOutEventArgs> (SignedInGamer_SignedOut);
         }
 
 

@@ -129,6 +129,14 @@ namespace Fireworks.Tests
                     session.Until(() => session.Stack.Count == 3);
                     Assert.Equal(shown + 2, Guide.MarketplaceShown);
                     Assert.True(Guide.IsTrialMode);
+
+                    // A sign-in screen that finds the gamer signed in accepts at once.
+                    bool accepted = false;
+                    SignInScreen signIn = new SignInScreen();
+                    signIn.Accepted += (sender, e) => accepted = true;
+                    session.Screens.AddScreen(signIn, PlayerIndex.Two);
+                    session.Until(() => session.Stack.Count == 3);
+                    Assert.True(accepted);
                 }
             }
             finally
