@@ -53,9 +53,9 @@ namespace Fireworks
             }
 
             float r = rand.Next(0, 1000) / 1000f;
-            float b = rand.Next(0, 1000) / 1000f;
             float g = rand.Next(0, 1000) / 1000f;
-            color = new Color(r, b, g);
+            float b = rand.Next(0, 1000) / 1000f;
+            color = new Color(r, g, b);
 
             for (int i = 0; i < 30; i ++)
             {

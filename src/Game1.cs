@@ -54,9 +54,9 @@ namespace Fireworks
 
         protected override void Update(GameTime gameTime)
         {
-            GamePadState Movement = GamePad.GetState(PlayerIndex.One);
+            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
 
-            if (Movement.Buttons.Back == ButtonState.Pressed)
+            if (gamePadState.Buttons.Back == ButtonState.Pressed)
                 Exit();
 
             //Press the space key to create fireworks
