@@ -50,9 +50,8 @@ namespace Fireworks
             spriteBatch.Begin();
 
             // Fade the popup alpha during transitions.
-            Byte alpha = TransitionAlpha;
             // Alpha follows the transition, so the background fades in and out with the screen.
-            Color color = new Color(Color.White, alpha);
+            Color color = new Color(Color.White, TransitionAlpha);
             // Source region is the top-left 1280x720 of the shared background texture, stretched
             // to ScrRect so the same art fills any screen size.
             Rectangle rect = new Rectangle(0, 0, 1280, 720);

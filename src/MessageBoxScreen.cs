@@ -65,7 +65,6 @@ namespace Fireworks
         /// </summary>
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
         }
 
 
@@ -248,7 +247,6 @@ namespace Fireworks
 
                     for (int i = 0; i < subLen; i++)
                     {
-                        Vector2 dim = dims[i];
                         // Each segment is centred vertically within the tallest segment of the
                         // line, and positions are truncated to whole pixels. A 36-pixel segment on
                         // an 84-pixel line moves down 24 pixels.

@@ -216,7 +216,6 @@ namespace Fireworks
 
                     for (int i = 0; i < subLen; i++)
                     {
-                        Vector2 dim = dims[i];
                         Vector2 pos = new Vector2((int)xPos, (int)(top + (yLineSize - dims[i].Y) / 2));
                         spriteBatch.DrawString(fonts[i], sub[i], pos, color);
                         xPos += dims[i].X;
@@ -235,8 +234,7 @@ namespace Fireworks
             // Fade the popup alpha during transitions.
             if (player != null && player.State != MediaState.Stopped)
             {
-                Byte alpha = TransitionAlpha;
-                Color color = new Color(Color.White, alpha);
+                Color color = new Color(Color.White, TransitionAlpha);
                 videoTexture = player.GetTexture();
                 // A null texture skips the video for this frame instead of failing the draw.
                 if (videoTexture != null)

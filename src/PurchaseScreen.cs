@@ -83,8 +83,6 @@ namespace Fireworks
         /// </summary>
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
-
             // A purchase only makes sense if the gamer is signed in to LIVE
             SignedInGamerCollection signedInGamers = SignedInGamer.SignedInGamers;
 

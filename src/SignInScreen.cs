@@ -92,8 +92,6 @@ namespace Fireworks
         /// </summary>
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
-
             // These are static events of SignedInGamer, so they fire for every profile. The
             // handlers filter by ControllingPlayer.
             SignedInGamer.SignedIn += new EventHandler<SignedInEventArgs> (SignedInGamer_SignedIn);

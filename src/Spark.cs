@@ -44,7 +44,7 @@ namespace Fireworks
         public void Draw(SpriteBatch spriteBatch)
         {
             color.A = (byte)(alpha * 255);
-            if (alpha < 0) color.A = (byte)0;
+            if (alpha < 0) color.A = 0;
             spriteBatch.Draw(texture, position, color);
         }
 
